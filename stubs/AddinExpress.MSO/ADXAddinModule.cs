@@ -35,8 +35,9 @@ namespace AddinExpress.MSO
 		// Removes the command bars that the module installed in its host.
 		public virtual void UninstallControls()
 		{
-			foreach (ADXCommandBar bar in GetContainer().Components.OfType<ADXCommandBar>().ToList())
-				GetContainer().Remove(bar);
+			IContainer container = GetContainer();
+			foreach (ADXCommandBar bar in container.Components.OfType<ADXCommandBar>().ToList())
+				container.Remove(bar);
 		}
 
 		// Writes HKCU\Software\Microsoft\Office\<app>\Addins\<ProgId> for each supported application.
