@@ -101,7 +101,7 @@ namespace TrustMeSPNOfficeAIOAddin.Tests
 		{
 			Run(null, "outlook", "TrustMe SPN", "Email Secure Message");
 
-			Assert.Equal("TrustMe SPN: new secure message", HandedOver());
+			Assert.Equal("TrustMe SPN -compose: new secure message", HandedOver());
 			Assert.Empty(boxes);
 		}
 
@@ -119,7 +119,7 @@ namespace TrustMeSPNOfficeAIOAddin.Tests
 			Run(null, host, file, bar, caption);
 
 			Assert.Equal("quarterly figures", File.ReadAllText(Temp(file)));
-			Assert.Equal("TrustMe SPN: new secure message with " + Office.WindowsName(Temp(file)) + " attached (17 bytes)", HandedOver());
+			Assert.Equal("TrustMe SPN -attach: new secure message with " + Office.WindowsName(Temp(file)) + " attached (17 bytes)", HandedOver());
 			Assert.Empty(boxes);
 		}
 
@@ -130,7 +130,7 @@ namespace TrustMeSPNOfficeAIOAddin.Tests
 
 			Assert.Equal(new[] { "Save Document" }, boxes);
 			Assert.True(File.Exists("Document1.docx"));
-			Assert.Equal("TrustMe SPN: new secure message with " + Office.WindowsName(Temp("Document1.docx")) + " attached (0 bytes)", HandedOver());
+			Assert.Equal("TrustMe SPN -attach: new secure message with " + Office.WindowsName(Temp("Document1.docx")) + " attached (0 bytes)", HandedOver());
 		}
 
 		[Fact]
@@ -151,7 +151,7 @@ namespace TrustMeSPNOfficeAIOAddin.Tests
 			Run(null, host, "TrustMe SPN", caption);
 
 			Assert.True(File.Exists(Temp(copy)));
-			Assert.Equal("TrustMe SPN: new secure message with " + Office.WindowsName(Temp(copy)) + " attached (0 bytes)", HandedOver());
+			Assert.Equal("TrustMe SPN -attach: new secure message with " + Office.WindowsName(Temp(copy)) + " attached (0 bytes)", HandedOver());
 		}
 
 		[Fact]

@@ -20,7 +20,7 @@ namespace TrustMeSPN
 				return;
 			}
 
-			string report = "TrustMe SPN: new secure message";
+			string report = "TrustMe SPN " + args[0] + ": new secure message";
 			if (args[0] == "-attach")
 			{
 				string path = (args[1].StartsWith("Z:") ? args[1].Substring(2) : args[1]).Replace('\\', '/');
