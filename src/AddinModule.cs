@@ -302,8 +302,8 @@ namespace TrustMeSPNOfficeAIOAddin
             Microsoft.Office.Interop.Word.Document oTempDoc = null;
 
 
-            string outlookPath = GetAppPath().Replace("%1", "");
-            outlookPath = outlookPath.Replace("\"", "");
+            string appPath = GetAppPath().Replace("%1", "");
+            appPath = appPath.Replace("\"", "");
 
             object oMissing = System.Reflection.Missing.Value;
             string tempFolder = System.Environment.GetEnvironmentVariable("temp");
@@ -340,7 +340,7 @@ namespace TrustMeSPNOfficeAIOAddin
                                         ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
                                         ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
 
-                       System.Diagnostics.Process.Start(outlookPath, "-attach \"" + addFile + "\"");
+                       System.Diagnostics.Process.Start(appPath, "-attach \"" + addFile + "\"");
                
                     }
                     else
@@ -367,8 +367,8 @@ namespace TrustMeSPNOfficeAIOAddin
 
         public void SendFromExcel()
         {
-            string outlookPath = GetAppPath().Replace("%1", "");
-            outlookPath = outlookPath.Replace("\"", "");
+            string appPath = GetAppPath().Replace("%1", "");
+            appPath = appPath.Replace("\"", "");
            
             string spreedsheetName = "";
             string tempFolder = System.Environment.GetEnvironmentVariable("temp");
@@ -385,7 +385,7 @@ namespace TrustMeSPNOfficeAIOAddin
                 ExcelApp.ActiveWorkbook.SaveCopyAs((object)(tempFolder + @"\" + spreedsheetName));
 
 
-                System.Diagnostics.Process.Start(outlookPath, @"-attach """ + tempFolder + @"\" + spreedsheetName + "\"");
+                System.Diagnostics.Process.Start(appPath, @"-attach """ + tempFolder + @"\" + spreedsheetName + "\"");
             }
             catch (Exception ex)
             {
@@ -397,13 +397,13 @@ namespace TrustMeSPNOfficeAIOAddin
 
         private void SendFromOutlook()
         {
-            string outlookPath = GetAppPath().Replace("%1", "");
-            outlookPath = outlookPath.Replace("\"", "");
+            string appPath = GetAppPath().Replace("%1", "");
+            appPath = appPath.Replace("\"", "");
 
             try
             {
 
-                System.Diagnostics.Process.Start(outlookPath, @"-compose");
+                System.Diagnostics.Process.Start(appPath, @"-compose");
             }
             catch (Exception ex)
             {
@@ -415,8 +415,8 @@ namespace TrustMeSPNOfficeAIOAddin
         public void SendFromPowerPoint()
         {
 
-            String outlookPath = GetAppPath().Replace("%1", "");
-            outlookPath = outlookPath.Replace("\"", "");
+            String appPath = GetAppPath().Replace("%1", "");
+            appPath = appPath.Replace("\"", "");
             string spreedsheetName = "";
             String tempFolder = System.Environment.GetEnvironmentVariable("temp");
             try
@@ -437,7 +437,7 @@ namespace TrustMeSPNOfficeAIOAddin
 
 
 
-                System.Diagnostics.Process.Start(outlookPath, @"-attach """ + tempFolder + @"\" + spreedsheetName + "\"");
+                System.Diagnostics.Process.Start(appPath, @"-attach """ + tempFolder + @"\" + spreedsheetName + "\"");
             }
             catch (Exception ex)
             {
