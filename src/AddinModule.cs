@@ -370,7 +370,7 @@ namespace TrustMeSPNOfficeAIOAddin
             string appPath = GetAppPath().Replace("%1", "");
             appPath = appPath.Replace("\"", "");
            
-            string spreedsheetName = "";
+            string spreadsheetName = "";
             string tempFolder = System.Environment.GetEnvironmentVariable("temp");
             try
             {
@@ -378,14 +378,14 @@ namespace TrustMeSPNOfficeAIOAddin
 
                 int found = ExcelApp.ActiveWorkbook.FullName.LastIndexOf(@"\");
                 if (found == -1)
-                    spreedsheetName = ExcelApp.ActiveWorkbook.FullName.ToString() + ".xls";
+                    spreadsheetName = ExcelApp.ActiveWorkbook.FullName.ToString() + ".xls";
                 else
-                    spreedsheetName = ExcelApp.ActiveWorkbook.FullName.Substring(found + 1).ToString();
+                    spreadsheetName = ExcelApp.ActiveWorkbook.FullName.Substring(found + 1).ToString();
            
-                ExcelApp.ActiveWorkbook.SaveCopyAs((object)(tempFolder + @"\" + spreedsheetName));
+                ExcelApp.ActiveWorkbook.SaveCopyAs((object)(tempFolder + @"\" + spreadsheetName));
 
 
-                System.Diagnostics.Process.Start(appPath, @"-attach """ + tempFolder + @"\" + spreedsheetName + "\"");
+                System.Diagnostics.Process.Start(appPath, @"-attach """ + tempFolder + @"\" + spreadsheetName + "\"");
             }
             catch (Exception ex)
             {
@@ -417,7 +417,7 @@ namespace TrustMeSPNOfficeAIOAddin
 
             String appPath = GetAppPath().Replace("%1", "");
             appPath = appPath.Replace("\"", "");
-            string spreedsheetName = "";
+            string presentationName = "";
             String tempFolder = System.Environment.GetEnvironmentVariable("temp");
             try
             {
@@ -426,18 +426,18 @@ namespace TrustMeSPNOfficeAIOAddin
                
                 int found = this.PowerPointApp.ActivePresentation.FullName.LastIndexOf(@"\");
                 if (found == -1)
-                    spreedsheetName = this.PowerPointApp.ActivePresentation.FullName.ToString() + ".ppt";
+                    presentationName = this.PowerPointApp.ActivePresentation.FullName.ToString() + ".ppt";
                 else
-                    spreedsheetName = this.PowerPointApp.ActivePresentation.FullName.Substring(found + 1).ToString();
+                    presentationName = this.PowerPointApp.ActivePresentation.FullName.Substring(found + 1).ToString();
 
              
-                this.PowerPointApp.ActivePresentation.SaveCopyAs(tempFolder + @"\" + spreedsheetName,
+                this.PowerPointApp.ActivePresentation.SaveCopyAs(tempFolder + @"\" + presentationName,
                                  Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsPresentation,
                                  Microsoft.Office.Core.MsoTriState.msoTrue);
 
 
 
-                System.Diagnostics.Process.Start(appPath, @"-attach """ + tempFolder + @"\" + spreedsheetName + "\"");
+                System.Diagnostics.Process.Start(appPath, @"-attach """ + tempFolder + @"\" + presentationName + "\"");
             }
             catch (Exception ex)
             {
