@@ -333,7 +333,7 @@ namespace TrustMeSPNOfficeAIOAddin
                         object originalFile = oActiveDoc.FullName;
                         oTempDoc = WordApp.Documents.Add(ref originalFile, ref oMissing, ref oMissing, ref fvisible);
                         int found = oActiveDoc.FullName.LastIndexOf(@"\");
-                        string filename = oActiveDoc.FullName.Substring(found + 1).ToString();
+                        string filename = oActiveDoc.FullName.Substring(found + 1);
                         string addFile = tempFolder + @"\" + filename;
                         object saveFile = addFile;
                         oTempDoc.SaveAs(ref saveFile, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
@@ -378,11 +378,11 @@ namespace TrustMeSPNOfficeAIOAddin
 
                 int found = ExcelApp.ActiveWorkbook.FullName.LastIndexOf(@"\");
                 if (found == -1)
-                    spreadsheetName = ExcelApp.ActiveWorkbook.FullName.ToString() + ".xls";
+                    spreadsheetName = ExcelApp.ActiveWorkbook.FullName + ".xls";
                 else
-                    spreadsheetName = ExcelApp.ActiveWorkbook.FullName.Substring(found + 1).ToString();
+                    spreadsheetName = ExcelApp.ActiveWorkbook.FullName.Substring(found + 1);
            
-                ExcelApp.ActiveWorkbook.SaveCopyAs((object)(tempFolder + @"\" + spreadsheetName));
+                ExcelApp.ActiveWorkbook.SaveCopyAs(tempFolder + @"\" + spreadsheetName);
 
 
                 System.Diagnostics.Process.Start(appPath, @"-attach """ + tempFolder + @"\" + spreadsheetName + "\"");
@@ -426,9 +426,9 @@ namespace TrustMeSPNOfficeAIOAddin
                
                 int found = this.PowerPointApp.ActivePresentation.FullName.LastIndexOf(@"\");
                 if (found == -1)
-                    presentationName = this.PowerPointApp.ActivePresentation.FullName.ToString() + ".ppt";
+                    presentationName = this.PowerPointApp.ActivePresentation.FullName + ".ppt";
                 else
-                    presentationName = this.PowerPointApp.ActivePresentation.FullName.Substring(found + 1).ToString();
+                    presentationName = this.PowerPointApp.ActivePresentation.FullName.Substring(found + 1);
 
              
                 this.PowerPointApp.ActivePresentation.SaveCopyAs(tempFolder + @"\" + presentationName,
